@@ -35,8 +35,14 @@ namespace GenTool_CsDataServerDomGeneral
             {
                 IDomain ownProjPrj = null;
                 // Only a Project parent that differs from the current one is accepted; any other
-                // type is silently ignored, and a null value throws on GetType.
-                if (mParentDomain != value && value.GetType() == typeof(Project))
+                // type is silently ignored, and a null value clears the parent.
+                if (value == null && mParentDomain != null)
+                {
+                    IDomain oldDom = mParentDomain;
+                    mParentDomain = null;
+                    Events.OnPropertyChanged(ParentChanged, this, oldDom);
+                }
+                else if (mParentDomain != value && value.GetType() == typeof(Project))
                 {//only one general domain per project allowed
                     // The exact type is compared, not the manager type, so a subclass of
                     // GeneralDomain would not count as a general domain.

@@ -73,6 +73,9 @@ namespace GenTool_CsDataServerDomGeneral.Tests
             IDomainCreator creator = mManager.CreateDomainCreator();
             creator.Parent = Create(NewProject());
             Assert.Null(creator.Parent);
+            creator.Parent = NewProject();
+            creator.Parent = null;
+            Assert.Null(creator.Parent);
             Assert.Throws<DataServerException>(() => creator.Create());
         }
 
