@@ -33,7 +33,6 @@ namespace GenTool_CsDataServerDomGeneral
             }
             set
             {
-                IDomain ownProjPrj = null;
                 // Only a Project parent that differs from the current one is accepted; any other
                 // type is silently ignored, and a null value clears the parent.
                 if (value == null && mParentDomain != null)
@@ -53,10 +52,9 @@ namespace GenTool_CsDataServerDomGeneral
                         })
                         == null)
                     {
-                        ownProjPrj = value;
                         // This test always passes, because value has already been dereferenced
                         // above.
-                        if (ownProjPrj != null)
+                        if (value != null)
                         {
                             IDomain oldDom = mParentDomain;
                             mParentDomain = value;
