@@ -47,7 +47,7 @@ namespace GenTool_CsDataServerDomGeneral
         //!Creates IDomain
         public new IDomain Create()
         {
-            GeneralDomain domain = (GeneralDomain)(base.Create());
+            GeneralDomain domain = (GeneralDomain)base.Create();
 			// The domain is attached to its parent before the load, so a failing Reload leaves a
 			// half-loaded domain in the parent's list.
 			domain.Reload(mDomainData);
